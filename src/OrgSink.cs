@@ -17,7 +17,7 @@ namespace VALRELIO.Org.Tex.Processor
 {
     /// <summary>
     /// Message sink for the trust center that dispatches a DataExchangeMessage on its OpType string
-    /// and reports failures to the log only.
+    /// and logs and rethrows failures.
     /// </summary>
     public class OrgSink : IMessageSink
     {
@@ -80,8 +80,7 @@ namespace VALRELIO.Org.Tex.Processor
                         deMsg.DataExchangeContent = texInfos;
                         // The gathered org data goes back by replacing the message content and
                         // storing the message in the current context under the message type. Add
-                        // throws if that key is already present, and the catch below then swallows
-                        // the error.
+                        // throws if that key is already present.
                         MessageContext.Current.Items.Add(msg.MessageType, deMsg);
                         break;
                     case "RelieveTrust":
@@ -92,8 +91,9 @@ namespace VALRELIO.Org.Tex.Processor
             catch (Exception ex)
             {
                 // Every exception, including a null body or payload from a failed as-cast, ends
-                // here and is logged at Debug level only, so the caller never sees a failure.
-                logger.WriteTraceLog(LogLevel.Debug, "开始处理数据" + ex.ToString());
+                // here, is logged as an error and is rethrown, so the caller sees the failure.
+                logger.WriteTraceLog(LogLevel.Error, "开始处理数据" + ex.ToString());
+                throw;
             }
         }
 

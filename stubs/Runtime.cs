@@ -70,7 +70,8 @@ namespace VALRELIO.Runtime.Common.Logging
 {
     public enum LogLevel
     {
-        Debug
+        Debug,
+        Error
     }
 
     public interface IGTPLog

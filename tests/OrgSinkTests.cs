@@ -39,13 +39,13 @@ namespace VALRELIO.Org.Tex.Processor.Tests
         }
 
         [Fact]
-        public void SecondInsertIsLoggedNotThrown()
+        public void SecondInsertIsLoggedAsErrorAndThrown()
         {
             StringWriter log = new StringWriter();
             Console.SetOut(log);
             Upload("D", OprationType.Insert, "Sales");
-            Upload("D", OprationType.Insert, "Twice");
-            Assert.Contains("ArgumentException", log.ToString());
+            Assert.Throws<ArgumentException>(() => Upload("D", OprationType.Insert, "Twice"));
+            Assert.Contains("Error: 开始处理数据System.ArgumentException", log.ToString());
         }
     }
 }
